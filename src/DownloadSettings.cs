@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using WebStorage.OmniStore.Json;
 namespace EvriNia
 {
     /// <summary>

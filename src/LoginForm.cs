@@ -6,7 +6,6 @@ namespace EvriNia
 	using System.Windows.Forms;
     using WebStorage.OmniStore;
     using WebStorage.OmniStore.CloudApi;
-    using WebStorage.OmniStore.Exception;
     using System.Globalization;
     using System.Xml;
     using System.IO;

@@ -6,6 +6,8 @@ using log4net;
 using log4net.Config;
 using WebStorage.OmniStore;
 
+[assembly: XmlConfigurator]
+
 namespace EvriNia
 {
     static class Program
