@@ -61,9 +61,6 @@ namespace EvriNia
             
             InitializeComponent();
             chkstat = new CheckStatus(initWaiting);
-            // Registry and WMI reads run off the UI thread. The thread then hands control back to
-            // initWaiting through BeginInvoke.
-            new Thread(new ThreadStart(ThreadAsyncCall)).Start();
             TopMost = true;
         }
 
@@ -170,6 +167,9 @@ namespace EvriNia
             label16.Text = WinFormString.restore_finish_backup_reminder;
             buttonReportGo.Text = WinFormString.restore_report;
             TopMost = false;
+            // Registry and WMI reads run off the UI thread. The thread then hands control back to
+            // initWaiting through BeginInvoke, which needs the window handle that exists from Load on.
+            new Thread(new ThreadStart(ThreadAsyncCall)).Start();
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
