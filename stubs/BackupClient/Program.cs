@@ -38,7 +38,7 @@ namespace BackupClient
             {
                 key.SetValue("LTINFO", Encrypt(Option(options, "last-token", ""), pcid));
             }
-            string downloader = Option(options, "downloader", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EvriNia.exe"));
+            string downloader = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Option(options, "downloader", "EvriNia.exe"));
             using (Process process = Process.Start(new ProcessStartInfo(downloader) { UseShellExecute = false }))
             {
                 process.WaitForExit();

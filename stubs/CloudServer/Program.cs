@@ -7,7 +7,8 @@
 // Names in the served folder are percent-decoded before they are served (a file named
 // "..%2Fx.txt" is served as "../x.txt"), after these endings are taken off:
 //   NAME.deleted   the entry is served as NAME, marked deleted (isorigdeleted 1);
-//   NAME.failonce  the file is served as NAME, and its first download answers HTTP 503.
+//   NAME.failonce  the file is served as NAME, and its first download answers HTTP 503;
+//   NAME.slow      the file is served as NAME, sent in 20 parts 150 ms apart (time to pause it).
 // With --last-token, password sign-in answers status 504, and a sign-in with that last token
 // answers 0; without it, a wrong password answers 2.
 // The certificate for localhost is made at the first start under ~/.cloud-standin and is
@@ -100,22 +101,36 @@ app.MapPost("/folder/browse/", async (HttpRequest req) =>
     return Reply("browse", "0", entries.ToArray());
 });
 
-app.MapGet("/webrelay/directdownload/{token}/", (string token, string fi) =>
+app.MapGet("/webrelay/directdownload/{token}/", async (string token, string fi, HttpResponse response) =>
 {
     string file = ValidToken(token) ? PathOf(fi) : null;
-    Log("GET directdownload fi=" + fi);
+    Log("GET directdownload fi=" + fi + " " + (file == null ? "?" : RawName(file)));
     if (file == null || !File.Exists(file))
     {
-        return Results.NotFound();
+        response.StatusCode = (int)HttpStatusCode.NotFound;
+        return;
     }
     lock (failed)
     {
         if (file.EndsWith(".failonce") && failed.Add(file))
         {
-            return Results.StatusCode((int)HttpStatusCode.ServiceUnavailable);
+            response.StatusCode = (int)HttpStatusCode.ServiceUnavailable;
+            return;
         }
     }
-    return Results.File(file, "application/octet-stream");
+    byte[] data = File.ReadAllBytes(file);
+    response.ContentType = "application/octet-stream";
+    response.ContentLength = data.Length;
+    int chunk = file.EndsWith(".slow") ? Math.Max(1, data.Length / 20) : Math.Max(1, data.Length);
+    for (int at = 0; at < data.Length; at += chunk)
+    {
+        await response.Body.WriteAsync(data, at, Math.Min(chunk, data.Length - at));
+        if (chunk < data.Length)
+        {
+            await response.Body.FlushAsync();
+            await Task.Delay(150);
+        }
+    }
 });
 
 Console.WriteLine("Serving " + root + " at https://" + host);
@@ -166,7 +181,7 @@ string IdOf(string path)
 static string RawName(string path)
 {
     string name = Path.GetFileName(path);
-    foreach (string marker in new[] { ".deleted", ".failonce" })
+    foreach (string marker in new[] { ".deleted", ".failonce", ".slow" })
     {
         if (name.EndsWith(marker))
         {
