@@ -904,8 +904,6 @@ namespace EvriNia
                     progressValue(progressBarFile, e.ProgressPercentage);
                 }
                 totaltext = (Convert.ToDouble(e.TotalBytesToReceive) / MB).ToString("0.00") + " Mb's";
-                // The expected length is kept so Completed can add it to the running total.
-                bytesReceive = e.TotalBytesToReceive;
             }
             catch (Exception ex)
             {
@@ -922,10 +920,12 @@ namespace EvriNia
         {
             if (e.Error == null)
             {
-                totalBytes += bytesReceive;
+                // The item's own size is added: progress events run on other threads and may
+                // come after this one.
+                FileItem fi = (FileItem)e.UserState;
+                totalBytes += fi.size;
                 ControlText(labelTotal, (Convert.ToDouble(totalBytes) / MB).ToString("0.00") + "/" + (Convert.ToDouble(DownloadSettings.cloudBackupPC.treesize) / MB).ToString("0.00") + " MB's");
                 progressValue(progressBarTotal, (Int32)((totalBytes) * 100 / DownloadSettings.cloudBackupPC.treesize));
-                FileItem fi = (FileItem)e.UserState;
                 fi.fileInfo.Refresh();
                 // Stamping the server's created time onto the file lets a later run skip it
                 // through the same-time, same-size check in downloadFolder.
@@ -1188,7 +1188,6 @@ namespace EvriNia
 
         private String downloadSpeed;
         private String totaltext;
-        private long bytesReceive;
 
         private long totalBytes;
         private long failCount;
