@@ -21,6 +21,7 @@ namespace EvriNia.Tests
         public readonly DateTime Stamp = new DateTime(2024, 5, 6, 7, 8, 9);
         private readonly List<Process> servers = new List<Process>();
         public readonly StringBuilder Log = new StringBuilder();
+        public Dictionary<string, string> RestoreRun;
         private int homes;
 
         public Cloud()
@@ -110,7 +111,7 @@ namespace EvriNia.Tests
         public Dictionary<string, string> Run(string scenario, string home, string program, string args, params string[] env)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program) + "\" " + args)
-            { UseShellExecute = false, RedirectStandardOutput = true };
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["SCENARIO"] = scenario;
             start.EnvironmentVariables["HOME"] = home;
             for (int i = 0; i < env.Length; i += 2)
@@ -125,13 +126,17 @@ namespace EvriNia.Tests
                     int eq = e.Data == null ? -1 : e.Data.IndexOf('=');
                     if (eq > 0) lock (seen) seen[e.Data.Substring(0, eq)] = e.Data.Substring(eq + 1);
                 };
+                StringBuilder errors = new StringBuilder();
+                child.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
                 child.BeginOutputReadLine();
+                child.BeginErrorReadLine();
                 if (!child.WaitForExit(120000))
                 {
                     child.Kill();
                 }
                 child.WaitForExit();
                 seen["exit"] = child.ExitCode.ToString();
+                seen["stderr"] = errors.ToString();
             }
             return seen;
         }
@@ -203,42 +208,75 @@ namespace EvriNia.Tests
             Assert.Equal("0", seen["exit"]);
         }
 
-        [Fact]
-        public void LoginFindsChoosesRestoresAndReports()
+        /// <summary>One login-mode run, from the login through a whole restore to the report button.</summary>
+        private Dictionary<string, string> Restore()
         {
-            var seen = cloud.Login("restore", cloud.NewHome());
-            Assert.False(seen.ContainsKey("error") || seen.ContainsKey("timeout"), string.Join("\n", seen));
-            // Login: gateway cached, language applied.
-            Assert.Equal("https://localhost:8443", seen["gateway"]);
-            Assert.Equal("de-DE", seen["culture"]);
-            // Find: the empty PC is left out, deleted folders are not in the tree, PCs switch trees.
-            Assert.Equal(cloud.Alpha + "," + cloud.Beta, seen["pcs"]);
-            Assert.Equal("Documents(Letters) Music", seen["tree"]);
-            Assert.Equal("Photos", seen["tree2"]);
-            // Choose: one subtree at a time, unchecking clears all, nothing checked is refused.
-            Assert.Equal("Documents,Letters", seen["checked"]);
-            Assert.Equal("", seen["unchecked"]);
-            Assert.Equal("Please Select the items", seen["nothing"]);
-            Assert.Equal(cloud.Alpha + "\\|/" + cloud.Alpha, seen["review"]);
-            // Pause, closing asks, resume, retry.
-            Assert.EndsWith("big.bin", seen["pausedAt"]);
-            Assert.Equal("Abort the Restore process?", seen["close"]);
-            Assert.Equal("True", seen["open"]);
-            Assert.True(int.Parse(seen["countdown"]) < 60);
-            // Restore: big, readme (renamed), report, flaky; note skipped; escape refused.
-            Assert.Equal("4", seen["success"]);
-            Assert.Equal("1", seen["fail"]);
+            lock (cloud)
+            {
+                if (cloud.RestoreRun == null)
+                {
+                    cloud.RestoreRun = cloud.Login("restore", cloud.NewHome());
+                }
+                Assert.True(cloud.RestoreRun.ContainsKey("success"), string.Join("\n", cloud.RestoreRun));
+                return cloud.RestoreRun;
+            }
+        }
+
+        [Fact]
+        public void LoginCachesTheGatewayAndOpensTheWizardInTheChosenLanguage()
+        {
+            Assert.Equal("https://localhost:8443", Restore()["gateway"]);
+            Assert.Equal("de-DE", Restore()["culture"]);
+        }
+
+        [Fact]
+        public void FindListsThePcsWithFoldersAndEachPcsLiveTree()
+        {
+            Assert.Equal(cloud.Alpha + "," + cloud.Beta, Restore()["pcs"]);
+            Assert.Equal("Documents(Letters) Music", Restore()["tree"]);
+            Assert.Equal("Photos", Restore()["tree2"]);
+        }
+
+        [Fact]
+        public void ChooseChecksOneSubtreeAndNeedsOne()
+        {
+            Assert.Equal("Documents,Letters", Restore()["checked"]);
+            Assert.Equal("", Restore()["unchecked"]);
+            Assert.Equal("Please Select the items", Restore()["nothing"]);
+            Assert.Equal(cloud.Alpha + "\\|/" + cloud.Alpha, Restore()["review"]);
+        }
+
+        [Fact]
+        public void RestoreSkipsTheSameRenamesTheDifferentAndRefusesEscapes()
+        {
+            // big, readme (renamed), report and flaky come down; note is the same; escape is refused.
+            Assert.Equal("4", Restore()["success"]);
+            Assert.Equal("1", Restore()["fail"]);
             string docs = "/" + cloud.Alpha + "/Documents";
             Assert.Equal(1000000, new FileInfo(docs + "/big.bin").Length);
             Assert.Equal("mine", File.ReadAllText(docs + "/readme.txt"));
             Assert.Equal("hello", File.ReadAllText(docs + "/readme (1).txt"));
-            Assert.Equal("flaky", File.ReadAllText(docs + "/Letters/flaky.txt"));
             Assert.Equal(cloud.Stamp, File.GetLastWriteTime(docs + "/report.bin"));
             Assert.False(File.Exists(docs + "/old.txt") || Directory.Exists(docs + "/Old") || File.Exists("/" + cloud.Alpha + "/escape.txt"));
+            Assert.Equal(1, Count(cloud.Log.ToString(), " report.bin"));
+        }
+
+        [Fact]
+        public void PauseAndRetryRestartTheFile()
+        {
+            Assert.EndsWith("big.bin", Restore()["pausedAt"]);
+            Assert.True(int.Parse(Restore()["countdown"]) < 60);
+            Assert.Equal("flaky", File.ReadAllText("/" + cloud.Alpha + "/Documents/Letters/flaky.txt"));
             string log = cloud.Log.ToString();
             Assert.Equal(2, Count(log, " big.bin"));
             Assert.Equal(2, Count(log, " flaky.txt"));
-            // Report: the List and Fail logs are copied beside the restored folder.
+        }
+
+        [Fact]
+        public void ClosingAsksAndReportCopiesTheLogs()
+        {
+            Assert.Equal("Abort the Restore process?", Restore()["close"]);
+            Assert.Equal("True", Restore()["open"]);
             Assert.Single(Directory.GetFiles("/" + cloud.Alpha, "List__*.log"));
             Assert.Contains("../escape.txt", File.ReadAllText(Directory.GetFiles("/" + cloud.Alpha, "Fail__*.log").Single()));
         }
