@@ -42,7 +42,7 @@ namespace EvriNia.Tests
         {
             Form login = Wait<LoginForm>();
             Click(Field<Button>(login, "button1"));
-            Say("empty", Answer("OK"));
+            Answer("OK", "empty");
             Fill(login, "alice", "secret", "", "de-DE");
             Click(Field<Button>(login, "button1"));
             Answer("OK");
@@ -65,7 +65,7 @@ namespace EvriNia.Tests
             Form login = Wait<LoginForm>();
             Fill(login, "alice", "wrong", "-3", "en-US");
             Click(Field<Button>(login, "button1"));
-            Say("message", Answer("OK"));
+            Answer("OK");
             Environment.Exit(0);
         }
 
@@ -103,7 +103,7 @@ namespace EvriNia.Tests
             UserCheck(main, "Letters", false);
             Say("unchecked", Checked(tree));
             Click(Field<Button>(main, "buttonBackupNext"));
-            Say("nothing", Answer("OK"));
+            Answer("OK", "nothing");
             UserCheck(main, "Documents", true);
             Click(Field<Button>(main, "buttonBackupNext"));
             WaitPage(main, PAGE_REVIEW);
@@ -111,12 +111,13 @@ namespace EvriNia.Tests
 
             Click(Field<Button>(main, "buttonConfirmNext"));
             WaitPage(main, PAGE_PROGRESS);
-            Until(() => Field<Label>(main, "labelFile").Text.EndsWith("big.bin") && Field<ProgressBar>(main, "progressBarFile").Value > 0, "big.bin started");
+            Until(() => Field<Label>(main, "labelFile").Text.EndsWith("big.bin"), "big.bin named");
+            Until(() => Field<ProgressBar>(main, "progressBarFile").Value > 0, "big.bin started");
             Ui(() => Call(main, "pictureBox10_Click", null, EventArgs.Empty));
             Thread.Sleep(1000);
             Say("pausedAt", Ui(() => Field<Label>(main, "labelFile").Text));
             Click(() => main.Close());
-            Say("close", Answer("Cancel"));
+            Answer("Cancel", "close");
             Say("open", Ui(() => main.Visible && !main.IsDisposed));
             Ui(() => Call(main, "pictureBox10_Click", null, EventArgs.Empty));
 
@@ -161,7 +162,7 @@ namespace EvriNia.Tests
         private static void integration_fail()
         {
             Wait<MainForm>();
-            Say("message", Answer("OK"));
+            Answer("OK");
         }
 
         private static void integration_wait()
@@ -226,15 +227,15 @@ namespace EvriNia.Tests
             Until(() => Field<TabControl>(main, "wizardPages1").SelectedIndex == page, "page " + page);
         }
 
-        /// <summary>Waits for a message box, presses the named button and returns the message.</summary>
-        private static string Answer(string button)
+        /// <summary>Waits for a message box, says its message under the key and presses the named button.</summary>
+        private static void Answer(string button, string key = "message")
         {
             Form box = null;
             Until(() => (box = Forms().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"))) != null, "message box");
-            string text = Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+            Say(key, Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)));
             Click(Ui(() => box.Controls.OfType<Button>().First(b => b.Text == button)));
-            Until(() => box.IsDisposed || !box.Visible, "message box closed");
-            return text;
+            // The handle goes once the dialog's own message loop has ended.
+            Until(() => !box.IsHandleCreated, "message box closed");
         }
 
         // ---- plumbing ----
@@ -259,6 +260,7 @@ namespace EvriNia.Tests
 
         private static void Until(Func<bool> condition, string what)
         {
+            string last = "";
             for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end; Thread.Sleep(100))
             {
                 try
@@ -268,11 +270,12 @@ namespace EvriNia.Tests
                         return;
                     }
                 }
-                catch (InvalidOperationException)
+                catch (InvalidOperationException e)
                 {
+                    last = e.Message;
                 }
             }
-            Say("timeout", what);
+            Say("timeout", what + " " + last + " " + string.Join(",", Forms().Select(f => f.GetType().Name + (f.IsHandleCreated ? "+" : "-"))));
             Environment.Exit(4);
         }
 
