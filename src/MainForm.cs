@@ -168,7 +168,7 @@ namespace EvriNia
             buttonReportGo.Text = WinFormString.restore_report;
             TopMost = false;
             // Registry and WMI reads run off the UI thread. The thread then hands control back to
-            // initWaiting through BeginInvoke, which needs the window handle that exists from Load on.
+            // initWaiting through BeginInvoke, which needs the window handle that Load has.
             new Thread(new ThreadStart(ThreadAsyncCall)).Start();
         }
 
