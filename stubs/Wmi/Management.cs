@@ -17,17 +17,13 @@ namespace System.Management
         public object this[string propertyName] { get { return properties[propertyName]; } }
     }
 
-    public class ManagementObjectCollection : IEnumerable, IDisposable
+    public class ManagementObjectCollection : IEnumerable
     {
         private readonly List<ManagementObject> objects;
 
         internal ManagementObjectCollection(List<ManagementObject> objects) { this.objects = objects; }
 
-        public int Count { get { return objects.Count; } }
-
         public IEnumerator GetEnumerator() { return objects.GetEnumerator(); }
-
-        public void Dispose() { }
     }
 
     public class ManagementObjectSearcher : IDisposable

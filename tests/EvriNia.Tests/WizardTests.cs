@@ -146,9 +146,9 @@ namespace EvriNia.Tests
             return Run(scenario, home, "EvriNia.Tests.exe", "en-US", env);
         }
 
-        public Dictionary<string, string> Integration(string scenario, string password, string gateway, string language = "de-DE")
+        public Dictionary<string, string> Integration(string scenario, string password, string gateway)
         {
-            return Run(scenario, NewHome(), "BackupClient.exe", "--user alice --password " + password + " --last-token LT-42 --language " + language
+            return Run(scenario, NewHome(), "BackupClient.exe", "--user alice --password " + password + " --last-token LT-42 --language de-DE"
                 + " --gateway \"" + gateway + "\" --downloader EvriNia.Tests.exe");
         }
 
