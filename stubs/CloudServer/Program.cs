@@ -7,7 +7,10 @@
 // Names in the served folder are percent-decoded before they are served (a file named
 // "..%2Fx.txt" is served as "../x.txt"), after these endings are taken off:
 //   NAME.deleted   the entry is served as NAME, marked deleted (isorigdeleted 1);
-//   NAME.failonce  the file is served as NAME, and its first download answers HTTP 503;
+//   NAME.failonce  the entry is served as NAME; a file's first download, or a folder's first
+//                  browse, answers HTTP 503;
+//   NAME.dropsonce the file is served as NAME, and its first download breaks off the connection
+//                  halfway;
 //   NAME.slow      the file is served as NAME, sent in 20 parts 150 ms apart (time to pause it).
 // With --last-token, password sign-in answers status 504, and a sign-in with that last token
 // answers 0; without it, a wrong password answers 2.
@@ -81,6 +84,13 @@ app.MapPost("/folder/browse/", async (HttpRequest req) =>
     {
         return Reply("browse", dir == null ? "218" : "219");
     }
+    lock (failed)
+    {
+        if (dir.EndsWith(".failonce") && failed.Add(dir))
+        {
+            return Results.StatusCode((int)HttpStatusCode.ServiceUnavailable);
+        }
+    }
     var entries = new List<XElement>();
     foreach (string sub in Directory.GetDirectories(dir).OrderBy(p => p, StringComparer.Ordinal))
     {
@@ -101,8 +111,9 @@ app.MapPost("/folder/browse/", async (HttpRequest req) =>
     return Reply("browse", "0", entries.ToArray());
 });
 
-app.MapGet("/webrelay/directdownload/{token}/", async (string token, string fi, HttpResponse response) =>
+app.MapGet("/webrelay/directdownload/{token}/", async (string token, string fi, HttpContext context) =>
 {
+    HttpResponse response = context.Response;
     string file = ValidToken(token) ? PathOf(fi) : null;
     Log("GET directdownload fi=" + fi + " " + (file == null ? "?" : RawName(file)));
     if (file == null || !File.Exists(file))
@@ -122,8 +133,19 @@ app.MapGet("/webrelay/directdownload/{token}/", async (string token, string fi, 
     response.ContentType = "application/octet-stream";
     response.ContentLength = data.Length;
     int chunk = file.EndsWith(".slow") ? Math.Max(1, data.Length / 20) : Math.Max(1, data.Length);
+    bool drop;
+    lock (failed) drop = file.EndsWith(".dropsonce") && failed.Add(file);
+    if (drop)
+    {
+        chunk = Math.Max(1, data.Length / 2);
+    }
     for (int at = 0; at < data.Length; at += chunk)
     {
+        if (drop && at > 0)
+        {
+            context.Abort();
+            return;
+        }
         await response.Body.WriteAsync(data, at, Math.Min(chunk, data.Length - at));
         if (chunk < data.Length)
         {
@@ -181,7 +203,7 @@ string IdOf(string path)
 static string RawName(string path)
 {
     string name = Path.GetFileName(path);
-    foreach (string marker in new[] { ".deleted", ".failonce", ".slow" })
+    foreach (string marker in new[] { ".deleted", ".failonce", ".dropsonce", ".slow" })
     {
         if (name.EndsWith(marker))
         {
