@@ -420,6 +420,9 @@ namespace EvriNia
 
         private void gotoGetBackupPage()
         {
+            // The tree is built anew, so the next Next looks the checked root up again.
+            isShow = false;
+            IsGetRoot = false;
             treeView1.Nodes.Clear();
             if (DownloadSettings.cloudBackupPC != null)
             {
@@ -451,7 +454,7 @@ namespace EvriNia
             checknotes = 0;//歸零
             CheckCheck(treeView1.Nodes);
             // The root is looked up only while isShow is false. isShow is cleared again when
-            // nothing was checked.
+            // nothing was checked, and when the computer page is shown again.
             if (!isShow)
             {
                 ShowCheckFolder("", treeView1.Nodes);
@@ -660,13 +663,19 @@ namespace EvriNia
         /// Fills treeView1 from the cloud folder tree, skipping folders flagged isorigdeleted. Node
         /// Name holds the folder id, which the Find below and GetRootID rely on. rootKey "0" marks
         /// the top call, whose folders become root nodes. Deeper calls find their parent node by id
-        /// anywhere in the tree. Every call ends by clearing all checks.
+        /// anywhere in the tree. A folder whose browse gets no reply is left without children; every
+        /// other call ends by clearing all checks.
         /// </summary>
         public void downloadFoldeTree(String sourceFolderId, String rootKey)
         {
             Cursor.Current = Cursors.WaitCursor;
             string fId = sourceFolderId;
             XmlDocument xdoc = ApiProxy.BrowseFolder(fId, null, Program.clientProfile);
+            if (xdoc == null)
+            {
+                Cursor.Current = Cursors.Default;
+                return;
+            }
             XmlElement root = xdoc.DocumentElement;
 
             XmlNodeList xnl = root.SelectNodes("folder");
@@ -912,9 +921,9 @@ namespace EvriNia
         }
 
         /// <summary>
-        /// Runs when a WebClient transfer ends. Only the success branch sets the mutex. The other
-        /// branches either flag a restart and wait for the user or the timer to release the worker,
-        /// or start a new transfer themselves.
+        /// Runs when a WebClient transfer ends. Success and a local error set the mutex. A pause or
+        /// a network error flags a restart and waits for the user or the timer to release the
+        /// worker.
         /// </summary>
         private void Completed(object sender, AsyncCompletedEventArgs e)
         {
@@ -943,7 +952,8 @@ namespace EvriNia
             }
             else
             {
-                if (e.Error.InnerException != null)
+                // A socket error inside, directly or under an IOException, is a network error.
+                if (e.Error.InnerException != null && !(e.Error.InnerException.GetBaseException() is System.Net.Sockets.SocketException))
                 {
                     Exception inner = e.Error.InnerException;
                     // A local path that is too long counts as a failure, and the file is not
@@ -969,24 +979,27 @@ namespace EvriNia
                         }
                         else if (FileHandler.isLocked(win32))
                         {
-                            // A locked target is retried at once under an auto-renamed path,
-                            // started from this completion callback.
+                            // A locked target is retried under an auto-renamed path, by the loop in
+                            // downloadFolder once the worker is released below.
                             sw.Reset();
                             fiNow = (FileItem)e.UserState;
                             String newName = FileHandler.getAutoRename(fiNow.fileInfo);
                             fiNow.fileInfo = new FileInfo(newName);
-                            downloadFile();
                         }
                         else
                         {
                             eLog.Error(inner.Message + "\t" + ((FileItem)e.UserState).fileInfo.Name);
                         }
                     }
+                    // The worker retries the file when isNeedToRetry is raised, and goes on to the
+                    // next one otherwise.
+                    mutex.Set();
                 }
                 else if (e.Error is System.Net.WebException)
                 {
-                    // A network error shows the retry panel. The worker restarts this file when
-                    // the countdown ends or Retry now is clicked.
+                    // A network error, an HTTP error status or a broken connection, shows the retry
+                    // panel. The worker restarts this file when the countdown ends or Retry now is
+                    // clicked.
                     fiNow.canceled = true;
                     showRetry();
                     log.Info(e);
@@ -1246,8 +1259,8 @@ namespace EvriNia
 
         private void gotoFinishPage()
         {
-            label14.Text = String.Format(EvriNia.Strings.WinFormString.restore_succeed, successCount.ToString());
-            label15.Text = String.Format(EvriNia.Strings.WinFormString.restore_failed, failCount.ToString());
+            ControlText(label14, String.Format(EvriNia.Strings.WinFormString.restore_succeed, successCount.ToString()));
+            ControlText(label15, String.Format(EvriNia.Strings.WinFormString.restore_failed, failCount.ToString()));
             wizardSelectPages(wizardPages1, PAGE_REPORT);
             google.Fetch("Restore Completed", "/Restore/Completed/");
         }
@@ -1280,7 +1293,11 @@ namespace EvriNia
             {
             }
             
-            System.Diagnostics.Process.Start(localRestoreRoot);
+            // A computer name that DownloadTask rejected names no restored folder to open.
+            if (IsInsideFolder(DownloadSettings.driveNew, localRestoreRoot))
+            {
+                System.Diagnostics.Process.Start(localRestoreRoot);
+            }
                 
             this.Close();
             System.Environment.Exit(0);

@@ -104,10 +104,15 @@ namespace EvriNia.Tests
             Say("unchecked", Checked(tree));
             Click(Field<Button>(main, "buttonBackupNext"));
             Answer("OK", "nothing");
+            UserCheck(main, "Music", true);
+            Click(Field<Button>(main, "buttonBackupNext"));
+            WaitPage(main, PAGE_REVIEW);
+            Click(Field<Button>(main, "buttonConfirmPrev"));
+            WaitPage(main, PAGE_PC);
             UserCheck(main, "Documents", true);
             Click(Field<Button>(main, "buttonBackupNext"));
             WaitPage(main, PAGE_REVIEW);
-            Say("review", Ui(() => Field<Label>(main, "label8").Text + "|" + Field<Label>(main, "label9").Text));
+            Say("review", Ui(() => string.Join("|", new[] { "label8", "label9", "label22" }.Select(l => Field<Label>(main, l).Text))));
 
             Click(Field<Button>(main, "buttonConfirmNext"));
             WaitPage(main, PAGE_PROGRESS);
@@ -124,6 +129,8 @@ namespace EvriNia.Tests
             Until(() => Field<Panel>(main, "panelWebError").Visible, "retry panel");
             Thread.Sleep(2500);
             Say("countdown", Ui(() => Field<int>(main, "cntdn")));
+            Click(() => Call(main, "linkLabelRetryNow_LinkClicked", null, null));
+            Until(() => Field<Panel>(main, "panelWebError").Visible, "second retry panel");
             Click(() => Call(main, "linkLabelRetryNow_LinkClicked", null, null));
             WaitPage(main, PAGE_REPORT);
             Say("success", Field<long>(main, "successCount"));

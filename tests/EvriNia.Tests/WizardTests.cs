@@ -32,6 +32,8 @@ namespace EvriNia.Tests
             Put(Alpha + "/Documents/readme.txt", "hello");
             Put(Alpha + "/Documents/report.bin", new string('r', 300000));
             Put(Alpha + "/Documents/big.bin.slow", new string('b', 1000000));
+            Put(Alpha + "/Documents/cut.bin.dropsonce", new string('c', 300000));
+            Put(Alpha + "/Documents/" + LongName, "cloud");
             Put(Alpha + "/Documents/old.txt.deleted", "gone");
             Put(Alpha + "/Documents/..%2Fescape.txt", "out");
             Put(Alpha + "/Documents/Old.deleted/x.txt", "gone");
@@ -39,6 +41,7 @@ namespace EvriNia.Tests
             Put(Alpha + "/Documents/Letters/note.txt", "same");
             Put(Alpha + "/Music/song.mp3", "la");
             Put(Beta + "/Photos/p.jpg", "pic");
+            Directory.CreateDirectory(Path.Combine(Dir, "cloud", Beta, "Photos", "Album.failonce"));
             Directory.CreateDirectory(Path.Combine(Dir, "cloud", "PC-EMPTY"));
             Directory.CreateDirectory(Path.Combine(Dir, "empty", "PC-EMPTY"));
 
@@ -47,12 +50,16 @@ namespace EvriNia.Tests
             File.WriteAllText("/" + Alpha + "/Documents/Letters/note.txt", "same");
             File.SetLastWriteTime("/" + Alpha + "/Documents/Letters/note.txt", Stamp);
             File.WriteAllText("/" + Alpha + "/Documents/readme.txt", "mine");
+            File.WriteAllText("/" + Alpha + "/Documents/" + LongName, "mine");
 
             Directory.CreateDirectory(Path.Combine(Dir, "home"));
             Serve("cloud", 8443);
             Serve("empty", 8444);
             Serve("cloud", 8445, "--last-token", "LT-42");
         }
+
+        /// <summary>A name as long as a local file name may be, so that it cannot be renamed.</summary>
+        public static readonly string LongName = new string('n', 251) + ".txt";
 
         private void Put(string relative, string text)
         {
@@ -234,7 +241,7 @@ namespace EvriNia.Tests
         {
             Assert.Equal(cloud.Alpha + "," + cloud.Beta, Restore()["pcs"]);
             Assert.Equal("Documents(Letters) Music", Restore()["tree"]);
-            Assert.Equal("Photos", Restore()["tree2"]);
+            Assert.Equal("Photos(Album)", Restore()["tree2"]);
         }
 
         [Fact]
@@ -243,15 +250,16 @@ namespace EvriNia.Tests
             Assert.Equal("Documents,Letters", Restore()["checked"]);
             Assert.Equal("", Restore()["unchecked"]);
             Assert.Equal("Please Select the items", Restore()["nothing"]);
-            Assert.Equal(cloud.Alpha + "\\|/" + cloud.Alpha, Restore()["review"]);
+            Assert.Equal(cloud.Alpha + "\\|/" + cloud.Alpha + "|Documents\\...", Restore()["review"]);
         }
 
         [Fact]
         public void RestoreSkipsTheSameRenamesTheDifferentAndRefusesEscapes()
         {
-            // big, readme (renamed), report and flaky come down; note is the same; escape is refused.
-            Assert.Equal("4", Restore()["success"]);
-            Assert.Equal("1", Restore()["fail"]);
+            // big, cut, readme (renamed), report and flaky come down; note is the same; escape is
+            // refused; the long name has no room for a renamed copy.
+            Assert.Equal("5", Restore()["success"]);
+            Assert.Equal("2", Restore()["fail"]);
             string docs = "/" + cloud.Alpha + "/Documents";
             Assert.Equal(1000000, new FileInfo(docs + "/big.bin").Length);
             Assert.Equal("mine", File.ReadAllText(docs + "/readme.txt"));
@@ -270,6 +278,8 @@ namespace EvriNia.Tests
             string log = cloud.Log.ToString();
             Assert.Equal(2, Count(log, " big.bin"));
             Assert.Equal(2, Count(log, " flaky.txt"));
+            Assert.Equal(300000, new FileInfo("/" + cloud.Alpha + "/Documents/cut.bin").Length);
+            Assert.Equal(2, Count(log, " cut.bin"));
         }
 
         [Fact]
