@@ -128,8 +128,12 @@ namespace EvriNia.Win32
                     // The first registered folder that prefixes this assembly's location names the
                     // service. Otherwise the fallback name is used.
                     if (path.StartsWith((string)rk.GetValue(name)))
+                    {
+                        rk.Close();
                         return name;
+                    }
                 }
+                rk.Close();
             }
             return "yostore";
         }
