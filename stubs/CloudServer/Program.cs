@@ -84,12 +84,9 @@ app.MapPost("/folder/browse/", async (HttpRequest req) =>
     {
         return Reply("browse", dir == null ? "218" : "219");
     }
-    lock (failed)
+    if (FirstTime(dir, ".failonce"))
     {
-        if (dir.EndsWith(".failonce") && failed.Add(dir))
-        {
-            return Results.StatusCode((int)HttpStatusCode.ServiceUnavailable);
-        }
+        return Results.StatusCode((int)HttpStatusCode.ServiceUnavailable);
     }
     var entries = new List<XElement>();
     foreach (string sub in Directory.GetDirectories(dir).OrderBy(p => p, StringComparer.Ordinal))
@@ -121,20 +118,16 @@ app.MapGet("/webrelay/directdownload/{token}/", async (string token, string fi, 
         response.StatusCode = (int)HttpStatusCode.NotFound;
         return;
     }
-    lock (failed)
+    if (FirstTime(file, ".failonce"))
     {
-        if (file.EndsWith(".failonce") && failed.Add(file))
-        {
-            response.StatusCode = (int)HttpStatusCode.ServiceUnavailable;
-            return;
-        }
+        response.StatusCode = (int)HttpStatusCode.ServiceUnavailable;
+        return;
     }
     byte[] data = File.ReadAllBytes(file);
     response.ContentType = "application/octet-stream";
     response.ContentLength = data.Length;
     int chunk = file.EndsWith(".slow") ? Math.Max(1, data.Length / 20) : Math.Max(1, data.Length);
-    bool drop;
-    lock (failed) drop = file.EndsWith(".dropsonce") && failed.Add(file);
+    bool drop = FirstTime(file, ".dropsonce");
     if (drop)
     {
         chunk = Math.Max(1, data.Length / 2);
@@ -174,6 +167,12 @@ IResult Reply(string name, string status, params XElement[] content)
 {
     Log("  status " + status);
     return Results.Content(new XElement(name, new XElement("status", status), content).ToString(), "text/xml");
+}
+
+// True for an entry with the marker the first time it is asked for, false after.
+bool FirstTime(string path, string marker)
+{
+    lock (failed) return path.EndsWith(marker) && failed.Add(path);
 }
 
 bool ValidToken(string token)
