@@ -31,7 +31,7 @@ namespace EvriNia
         /// Starts unsignalled and resets itself, so each Set releases exactly one WaitOne in
         /// downloadFile. Completed, the resume click and tryNow are the only places that signal it.
         /// </summary>
-        private static AutoResetEvent mutex = new AutoResetEvent(false);
+        private static AutoResetEvent downloadSignal = new AutoResetEvent(false);
 
         private delegate void CheckStatus();
 
@@ -861,8 +861,8 @@ namespace EvriNia
         private Stopwatch sw = new Stopwatch();
 
         /// <summary>
-        /// Starts one asynchronous transfer of fiNow and waits on the mutex. The WebClient is
-        /// disposed only after the wait ends. A restart after a pause or network error recurses
+        /// Starts one asynchronous transfer of fiNow and waits on downloadSignal. The WebClient
+        /// is disposed only after the wait ends. A restart after a pause or network error recurses
         /// into a new WebClient.
         /// </summary>
         private void downloadFile()
@@ -885,7 +885,7 @@ namespace EvriNia
                     // Blocks the worker until Completed signals success, or until resume or retry
                     // sets the event. A paused or network-failed transfer leaves it unsignalled,
                     // so the worker waits here.
-                    mutex.WaitOne();
+                    downloadSignal.WaitOne();
                     // canceled is set by Completed on pause or on a WebException. Once the event
                     // is released, the same file starts again from the beginning into the same
                     // path.
@@ -921,9 +921,9 @@ namespace EvriNia
         }
 
         /// <summary>
-        /// Runs when a WebClient transfer ends. Success and a local error set the mutex. A pause or
-        /// a network error flags a restart and waits for the user or the timer to release the
-        /// worker.
+        /// Runs when a WebClient transfer ends. Success and a local error set downloadSignal. A
+        /// pause or a network error flags a restart and waits for the user or the timer to release
+        /// the worker.
         /// </summary>
         private void Completed(object sender, AsyncCompletedEventArgs e)
         {
@@ -942,7 +942,7 @@ namespace EvriNia
                 successCount++;
                 isNeedToRetry = false;
                 log.Info("isNeedToRetry = " + isNeedToRetry.ToString());
-                mutex.Set();
+                downloadSignal.Set();
                 sw.Reset();
             }
             else if (e.Cancelled)
@@ -993,7 +993,7 @@ namespace EvriNia
                     }
                     // The worker retries the file when isNeedToRetry is raised, and goes on to the
                     // next one otherwise.
-                    mutex.Set();
+                    downloadSignal.Set();
                 }
                 else if (e.Error is System.Net.WebException)
                 {
@@ -1120,7 +1120,7 @@ namespace EvriNia
             }
             else
             {
-                mutex.Set();
+                downloadSignal.Set();
                 sw.Reset();
                 pictureBox10.BackgroundImage = EvriNia.Properties.Resources.pause;
             }
@@ -1190,7 +1190,7 @@ namespace EvriNia
         {
             timerRetry.Stop();
             showProgress();
-            mutex.Set();
+            downloadSignal.Set();
             sw.Reset();
         }
 
