@@ -426,7 +426,7 @@ namespace EvriNia
             treeView1.Nodes.Clear();
             if (DownloadSettings.cloudBackupPC != null)
             {
-                downloadFoldeTree(DownloadSettings.cloudBackupPC.id, treeKey.ToString());
+                downloadFolderTree(DownloadSettings.cloudBackupPC.id, treeKey.ToString());
             }
             initBackupToList();
             wizardPages1.SelectTab(PAGE_PC);
@@ -666,11 +666,10 @@ namespace EvriNia
         /// anywhere in the tree. A folder whose browse gets no reply is left without children; every
         /// other call ends by clearing all checks.
         /// </summary>
-        public void downloadFoldeTree(String sourceFolderId, String rootKey)
+        public void downloadFolderTree(String sourceFolderId, String rootKey)
         {
             Cursor.Current = Cursors.WaitCursor;
-            string fId = sourceFolderId;
-            XmlDocument xdoc = ApiProxy.BrowseFolder(fId, null, Program.clientProfile);
+            XmlDocument xdoc = ApiProxy.BrowseFolder(sourceFolderId, null, Program.clientProfile);
             if (xdoc == null)
             {
                 Cursor.Current = Cursors.Default;
@@ -693,17 +692,17 @@ namespace EvriNia
                         treeView1.Nodes.Add(newFId, newFName);
                         // The key grows by one digit per level, e.g. "0", then "01", then "012",
                         // so only the top call compares equal to "0".
-                        downloadFoldeTree(newFId, rootKey + i.ToString());
+                        downloadFolderTree(newFId, rootKey + i.ToString());
                     }
                     else
                     {
-                        TreeNode[] tNode = treeView1.Nodes.Find(fId, true);
+                        TreeNode[] tNode = treeView1.Nodes.Find(sourceFolderId, true);
                         if (tNode.Length > 0)
                         {
                             treeView1.SelectedNode = tNode[0];
                             treeView1.Focus();
                             treeView1.SelectedNode.Nodes.Add(newFId, newFName);
-                            downloadFoldeTree(newFId, rootKey + i.ToString());
+                            downloadFolderTree(newFId, rootKey + i.ToString());
                         }
                     }
                 }
@@ -1317,7 +1316,7 @@ namespace EvriNia
             treeView1.Nodes.Clear();
             if (DownloadSettings.cloudBackupPC != null)
             {
-                downloadFoldeTree(DownloadSettings.cloudBackupPC.id, treeKey.ToString());
+                downloadFolderTree(DownloadSettings.cloudBackupPC.id, treeKey.ToString());
             }
         }
 
