@@ -451,8 +451,8 @@ namespace EvriNia
         private void buttonBackupNext_Click(object sender, EventArgs e)
         {
             CheckFolderList.Clear();
-            checknotes = 0;//歸零
-            CheckCheck(treeView1.Nodes);
+            checkedCount = 0;//歸零
+            CollectCheckedNodes(treeView1.Nodes);
             // The root is looked up only while isShow is false. isShow is cleared again when
             // nothing was checked, and when the computer page is shown again.
             if (!isShow)
@@ -470,7 +470,7 @@ namespace EvriNia
                 }
             }
             // At least one checked folder is required before the wizard goes on.
-            if (checknotes > 0)
+            if (checkedCount > 0)
             { 
                 doChoosenPC();
             }
@@ -545,7 +545,7 @@ namespace EvriNia
         /// recording its id and name. Once a checked node is found, no further level is descended
         /// into; its children are checked only because it is.
         /// </summary>
-        private void ShowCheckFolder(String orangePath, TreeNodeCollection Nodes)
+        private void ShowCheckFolder(String parentPath, TreeNodeCollection Nodes)
         {
             foreach (TreeNode node in Nodes)
             {                
@@ -655,7 +655,7 @@ namespace EvriNia
         }
 
         private int treeKey = 0;
-        private int checknotes = 0;
+        private int checkedCount = 0;
         private String rootIDString;
         private List<String> CheckFolderList = new List<string>();
 
@@ -742,20 +742,20 @@ namespace EvriNia
         }
 
         /// <summary>
-        /// Counts checked nodes into checknotes and collects their ids. Callers clear both first.
+        /// Counts checked nodes into checkedCount and collects their ids. Callers clear both first.
         /// </summary>
-        private void CheckCheck(TreeNodeCollection nodes)
+        private void CollectCheckedNodes(TreeNodeCollection nodes)
         {
             foreach (TreeNode node in nodes)
             {
                 if (node.Checked)
                 {
-                    checknotes++;
+                    checkedCount++;
                     CheckFolderList.Add(node.Name);                    
                 }
                 if (node.Nodes.Count > 0)
                 {
-                    CheckCheck(node.Nodes);
+                    CollectCheckedNodes(node.Nodes);
                 }
             }
         }
@@ -1331,7 +1331,7 @@ namespace EvriNia
                 // tree.
                 if (e.Node.Checked)
                 {
-                    UnCheckCheck(e, treeView1.Nodes);                    
+                    UncheckOtherNodes(e, treeView1.Nodes);                    
                     CheckAllNodes(e.Node.Nodes);
                 }
                 else 
@@ -1345,11 +1345,11 @@ namespace EvriNia
         /// Clears every node except the one just checked, children before parents. These writes
         /// come from code, so AfterCheck ignores them.
         /// </summary>
-        private void UnCheckCheck(TreeViewEventArgs e,TreeNodeCollection Nodes)
+        private void UncheckOtherNodes(TreeViewEventArgs e,TreeNodeCollection Nodes)
         {
             foreach (TreeNode node in Nodes)
             {
-                UnCheckCheck(e,node.Nodes);
+                UncheckOtherNodes(e,node.Nodes);
                 if (node != e.Node)
                 {                
                     node.Checked = false;
