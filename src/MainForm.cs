@@ -209,33 +209,33 @@ namespace EvriNia
         {
             // Keys reach the form while a child has focus only when KeyPreview is on, which
             // happens just for command-line runs. Digit keys 1 to 7 jump straight to pages 0 to 6.
-            if (e.KeyCode.ToString() == Keys.D1.ToString())
+            if (e.KeyCode == Keys.D1)
             {
-                wizardPages1.SelectedIndex = 0;
+                wizardPages1.SelectedIndex = PAGE_WAIT;
             }
-            if (e.KeyCode.ToString() == Keys.D2.ToString())
+            if (e.KeyCode == Keys.D2)
             {
-                wizardPages1.SelectedIndex = 1;
+                wizardPages1.SelectedIndex = PAGE_NONE;
             }
-            if (e.KeyCode.ToString() == Keys.D3.ToString())
+            if (e.KeyCode == Keys.D3)
             {
-                wizardPages1.SelectedIndex = 2;
+                wizardPages1.SelectedIndex = PAGE_PC;
             }
-            if (e.KeyCode.ToString() == Keys.D4.ToString())
+            if (e.KeyCode == Keys.D4)
             {
-                wizardPages1.SelectedIndex = 3;
+                wizardPages1.SelectedIndex = PAGE_DRIVE;
             }
-            if (e.KeyCode.ToString() == Keys.D5.ToString())
+            if (e.KeyCode == Keys.D5)
             {
-                wizardPages1.SelectedIndex = 4;
+                wizardPages1.SelectedIndex = PAGE_REVIEW;
             }
-            if (e.KeyCode.ToString() == Keys.D6.ToString())
+            if (e.KeyCode == Keys.D6)
             {
-                wizardPages1.SelectedIndex = 5;
+                wizardPages1.SelectedIndex = PAGE_PROGRESS;
             }
-            if (e.KeyCode.ToString() == Keys.D7.ToString())
+            if (e.KeyCode == Keys.D7)
             {
-                wizardPages1.SelectedIndex = 6;
+                wizardPages1.SelectedIndex = PAGE_REPORT;
             }
         }
 
