@@ -1105,14 +1105,14 @@ namespace EvriNia
             }
         }
 
-        private bool TryPause = false;
+        private bool paused = false;
         /// <summary>
         /// Pause cancels the transfer, and Completed then leaves the worker waiting. Resume
         /// releases it, and the file restarts from the beginning.
         /// </summary>
         private void pictureBox10_Click(object sender, EventArgs e)
         {
-            if (!TryPause)
+            if (!paused)
             {
                 webClient.CancelAsync();
                 pictureBox10.BackgroundImage = EvriNia.Properties.Resources.start;
@@ -1123,7 +1123,7 @@ namespace EvriNia
                 sw.Reset();
                 pictureBox10.BackgroundImage = EvriNia.Properties.Resources.pause;
             }
-            TryPause = !TryPause;
+            paused = !paused;
         }
 
         /// <summary>
