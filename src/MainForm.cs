@@ -1249,7 +1249,7 @@ namespace EvriNia
             gotoGetBackupPage();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonConfirmNext_Click(object sender, EventArgs e)
         {
             gotoProgressPage();
         }
@@ -1280,7 +1280,7 @@ namespace EvriNia
         /// Copies the log files next to the restored data, ignoring failures, then opens that
         /// folder and exits.
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonReportGo_Click(object sender, EventArgs e)
         {
 
             try
@@ -1357,7 +1357,7 @@ namespace EvriNia
             }
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -1926,7 +1926,7 @@ namespace EvriNia
             this.buttonConfirmNext.TabIndex = 9;
             this.buttonConfirmNext.Text = ">>";
             this.buttonConfirmNext.UseVisualStyleBackColor = true;
-            this.buttonConfirmNext.Click += new System.EventHandler(this.button1_Click);
+            this.buttonConfirmNext.Click += new System.EventHandler(this.buttonConfirmNext_Click);
             // 
             // tabPageProgress
             // 
@@ -2021,7 +2021,7 @@ namespace EvriNia
             this.button1.TabIndex = 9;
             this.button1.Text = "Close";
             this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // labelTotal
             // 
@@ -2131,7 +2131,7 @@ namespace EvriNia
             this.buttonReportGo.TabIndex = 1;
             this.buttonReportGo.Text = "Close";
             this.buttonReportGo.UseVisualStyleBackColor = true;
-            this.buttonReportGo.Click += new System.EventHandler(this.button2_Click);
+            this.buttonReportGo.Click += new System.EventHandler(this.buttonReportGo_Click);
             // 
             // tabPageUser
             // 
