@@ -354,8 +354,6 @@ namespace EvriNia
 
         private List<FolderItem> PClist;
 
-        // 1.1 backup PCs
-        // 1.2 no backup PCs 
         private List<FolderItem> getBackupPCList(String fid)
         {
             List<FolderItem> removelist = new List<FolderItem>();
@@ -437,15 +435,15 @@ namespace EvriNia
         {
             comboBoxPC.DisplayMember = "Text";
             comboBoxPC.ValueMember = "Value";
-            ArrayList backup_writepcs = new ArrayList();
+            ArrayList pcItems = new ArrayList();
             foreach (var fi in PClist)
             {
-                backup_writepcs.Add(new { Text = fi.disp, Value = fi.id });
+                pcItems.Add(new { Text = fi.disp, Value = fi.id });
             }
             // The anonymous objects expose Text and Value as properties, which DisplayMember and
             // ValueMember bind to. Binding fires SelectedIndexChanged, which rebuilds the tree for
             // the selected entry.
-            comboBoxPC.DataSource = backup_writepcs;
+            comboBoxPC.DataSource = pcItems;
         }
 
         private void buttonBackupNext_Click(object sender, EventArgs e)
@@ -516,9 +514,8 @@ namespace EvriNia
             comboLocalDrives.DisplayMember = "Text";
             comboLocalDrives.ValueMember = "Value";
 
-            DriveInfo[] allDrivesTest = DriveInfo.GetDrives();
             DriveList = new ArrayList();
-            foreach (DriveInfo drive in allDrivesTest)
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
                 if (drive.DriveType == DriveType.Fixed)
                 {
@@ -615,8 +612,7 @@ namespace EvriNia
 
             // A foreground thread runs the whole download so the UI stays responsive. Progress
             // reaches the form through the Invoke helpers.
-            Thread process = new Thread(new ThreadStart(DownloadTask));
-            process.Start();
+            new Thread(new ThreadStart(DownloadTask)).Start();
 
             wizardPages1.SelectTab(PAGE_PROGRESS);
         }
